@@ -7,7 +7,6 @@ using IBatisNetDemo.Domain;
 using IBatisNetDemo.QueryCondition;
 
 
-using IBatisNet.DataMapper.MappedStatements.ArgumentStrategy;
 
 namespace IBatisNetDemo.Service
 {

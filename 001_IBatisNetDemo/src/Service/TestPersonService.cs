@@ -3,7 +3,6 @@ using System.Web;
 using System.Collections;
 using IBatisNet.DataMapper;
 using IBatisNet.DataMapper.Configuration;
-using IBatisNet.DataMapper.MappedStatements.ArgumentStrategy;
 using IBatisNetDemo.Domain;
 using IBatisNetDemo.QueryCondition;
 

@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.Web;
+using System.Xml;
+
+namespace DotNet.Common.Util
+{
+    /// <summary>
+    /// Sends lists to the browser as Excel downloads.
+    /// </summary>
+    public static class ExcelUtil
+    {
+        private const string ss = "urn:schemas-microsoft-com:office:spreadsheet";
+
+        /// <summary>
+        /// 方法说明：把list导出为Excel 2003 XML表格，作为.xls文件下载
+        /// 输入参数：response, 表头, 表列名（属性名）, 数据
+        /// 返    回：无
+        /// </summary>
+        public static void ExportExcel<T>(HttpResponse response, IList<string> headText, IList<string> columnsName, IList<T> list)
+        {
+            response.Clear();
+            response.ContentType = "application/vnd.ms-excel";
+            response.ContentEncoding = System.Text.Encoding.UTF8;
+            response.AddHeader("Content-Disposition", "attachment; filename=export.xls");
+            using (XmlWriter writer = XmlWriter.Create(response.Output))
+            {
+                writer.WriteProcessingInstruction("mso-application", "progid=\"Excel.Sheet\"");
+                writer.WriteStartElement("", "Workbook", ss);
+                writer.WriteAttributeString("xmlns", "ss", null, ss);
+                writer.WriteStartElement("", "Worksheet", ss);
+                writer.WriteAttributeString("Name", ss, "Sheet1");
+                writer.WriteStartElement("", "Table", ss);
+                WriteRow(writer, headText);
+                foreach (T item in list)
+                {
+                    List<string> values = new List<string>();
+                    foreach (string column in columnsName)
+                    {
+                        // A null value leaves its cell empty.
+                        values.Add(Convert.ToString(typeof(T).GetProperty(column).GetValue(item, null)));
+                    }
+                    WriteRow(writer, values);
+                }
+                writer.WriteEndDocument();
+            }
+            response.End();
+        }
+
+        private static void WriteRow(XmlWriter writer, IList<string> values)
+        {
+            writer.WriteStartElement("", "Row", ss);
+            foreach (string value in values)
+            {
+                writer.WriteStartElement("", "Cell", ss);
+                writer.WriteStartElement("", "Data", ss);
+                writer.WriteAttributeString("Type", ss, "String");
+                writer.WriteString(value);
+                writer.WriteEndElement();
+                writer.WriteEndElement();
+            }
+            writer.WriteEndElement();
+        }
+    }
+}

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="../ExportExcelTest.aspx.cs" Inherits="ExportExcelTest" %>
