@@ -6,6 +6,9 @@ using IBatisNetDemo.QueryCondition;
 using IBatisNetDemo.Service;
 using Xunit;
 
+// The tests share one database, and the services one static SqlMapper: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace IBatisNetDemo.Tests
 {
     /// <summary>
