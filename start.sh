@@ -11,7 +11,7 @@ if [ "$1" = --stop ]; then
     [ -f "$run/fastcgi.pid" ] && kill "$(cat "$run/fastcgi.pid")" && rm "$run/fastcgi.pid"
     exec stubs/SqlServer/sqlserver.sh stop
 fi
-if ! command -v mono mariadbd fastcgi-mono-server4 nginx >/dev/null; then
+if ! (command -v mcs && command -v mariadbd && command -v fastcgi-mono-server4 && command -v nginx) >/dev/null; then
     apt-get update && DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete mariadb-server mono-fastcgi-server4 nginx-light
 fi
 dotnet build BackEnd.slnx

@@ -137,10 +137,10 @@ namespace IBatisNet.DataMapper
                     else
                     {
                         string text = string.Concat(statement.Nodes().OfType<XText>().Select(t => t.Value));
-                        command.CommandText = Regex.Replace(text, @"([#$])(\w+)\1", match => Parameter(command, match, parameterObject));
+                        command.CommandText = Regex.Replace(text, @"([#$])(\w+)\1", match => Substitute(command, match, parameterObject));
                     }
                     object result = execution(command, statement);
-                    foreach (XElement map in parameterMap.Where(m => (string)m.Attribute("direction") != null && (string)m.Attribute("direction") != "Input"))
+                    foreach (XElement map in parameterMap.Where(m => ((string)m.Attribute("direction") ?? "Input") != "Input"))
                     {
                         object value = command.Parameters[(string)map.Attribute("column")].Value;
                         SetValue(parameterObject, (string)map.Attribute("property"), ConvertTo(value, Type.GetType((string)map.Attribute("type"), true)));
@@ -160,7 +160,7 @@ namespace IBatisNet.DataMapper
         /// <summary>
         /// "$Name$" gives the value's text; "#Name#" gives a command parameter, added once per name.
         /// </summary>
-        private static string Parameter(DbCommand command, Match match, object parameterObject)
+        private static string Substitute(DbCommand command, Match match, object parameterObject)
         {
             object value = GetValue(parameterObject, match.Groups[2].Value);
             if (match.Groups[1].Value == "$")
