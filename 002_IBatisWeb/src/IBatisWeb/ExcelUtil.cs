@@ -29,7 +29,7 @@ namespace DotNet.Common.Util
                 writer.WriteStartElement("", "Workbook", ss);
                 writer.WriteAttributeString("xmlns", "ss", null, ss);
                 writer.WriteStartElement("", "Worksheet", ss);
-                writer.WriteAttributeString("Name", ss, "Sheet1");
+                writer.WriteAttributeString("ss", "Name", ss, "Sheet1");
                 writer.WriteStartElement("", "Table", ss);
                 WriteRow(writer, headText);
                 foreach (T item in list)
@@ -54,7 +54,7 @@ namespace DotNet.Common.Util
             {
                 writer.WriteStartElement("", "Cell", ss);
                 writer.WriteStartElement("", "Data", ss);
-                writer.WriteAttributeString("Type", ss, "String");
+                writer.WriteAttributeString("ss", "Type", ss, "String");
                 writer.WriteString(value);
                 writer.WriteEndElement();
                 writer.WriteEndElement();
