@@ -1,12 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using IBatisNetDemo.Domain;
 using IBatisNetDemo.QueryCondition;
 using IBatisNetDemo.Service;
 using Xunit;
 
-// The tests share one database, and the services one static SqlMapper: they run one at a time.
+// The tests share one database: they run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace IBatisNetDemo.Tests
@@ -89,6 +90,23 @@ namespace IBatisNetDemo.Tests
             Assert.Equal(1, service.ExecuteSelectCountSql(query.GetTotalCountSqlString()));
             query.NowPage = 1;
             Assert.Equal(ids.Last(), service.ExecuteSelectSql(query.GetSqlString()).Single().Id);
+
+            // Ascending by a first name that eleven of them share: page 2 holds the last Bob and Zed.
+            query = new PersonQuery(2, 10, "PER_FIRST_NAME", "ASC");
+            query.Query.LastName = lastName;
+            List<int> secondPage = service.ExecuteSelectSql(query.GetSqlString()).Select(p => p.Id).ToList();
+            Assert.Equal(ids.Last(), secondPage.Last());
+            query.NowPage = 1;
+            Assert.Equal(ids, service.ExecuteSelectSql(query.GetSqlString()).Select(p => p.Id).Concat(secondPage).OrderByDescending(id => id));
+        }
+
+        [Fact]
+        public void PeopleAreCreatedWhileOtherRequestsBuildServices()
+        {
+            Person person = new Person();
+            person.LastName = NewName();
+            Parallel.For(0, 50, i => new PersonService().Create(person));
+            Assert.Equal(50, service.GetAllPerson().Count(p => p.LastName == person.LastName));
         }
 
         [Fact]

@@ -7,6 +7,7 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Xml.Linq;
 
 namespace IBatisNet.DataMapper
@@ -24,9 +25,10 @@ namespace IBatisNet.DataMapper
         private readonly string connectionString;
         /// <summary>
         /// Open from BeginTransaction to CommitTransaction; every statement between them runs on it.
+        /// Each thread has its own, as the one mapper serves every request.
         /// </summary>
-        private DbConnection transactionConnection;
-        private DbTransaction transaction;
+        private readonly ThreadLocal<DbConnection> transactionConnection = new ThreadLocal<DbConnection>();
+        private readonly ThreadLocal<DbTransaction> transaction = new ThreadLocal<DbTransaction>();
 
         public SqlMapper(XElement config)
         {
@@ -100,26 +102,26 @@ namespace IBatisNet.DataMapper
 
         public void BeginTransaction()
         {
-            transactionConnection = OpenConnection();
-            transaction = transactionConnection.BeginTransaction();
+            transactionConnection.Value = OpenConnection();
+            transaction.Value = transactionConnection.Value.BeginTransaction();
         }
 
         public void CommitTransaction()
         {
-            transaction.Commit();
-            transactionConnection.Close();
-            transaction = null;
+            transaction.Value.Commit();
+            transactionConnection.Value.Close();
+            transaction.Value = null;
         }
 
         private object Run(string statementName, object parameterObject, Execution execution)
         {
             XElement statement = Find(statementName);
-            DbConnection connection = transaction == null ? OpenConnection() : transactionConnection;
+            DbConnection connection = transaction.Value == null ? OpenConnection() : transactionConnection.Value;
             try
             {
                 using (DbCommand command = connection.CreateCommand())
                 {
-                    command.Transaction = transaction;
+                    command.Transaction = transaction.Value;
                     IEnumerable<XElement> parameterMap = MapEntries((string)statement.Attribute("parameterMap"));
                     if (statement.Name == "procedure")
                     {
@@ -150,7 +152,7 @@ namespace IBatisNet.DataMapper
             }
             finally
             {
-                if (transaction == null)
+                if (transaction.Value == null)
                 {
                     connection.Close();
                 }

@@ -89,8 +89,8 @@ namespace IBatisNetDemo.QueryCondition
         {
             string sqlStr = string.Empty;
             string strCondition = this.GetWhereSqlString();
-            // The first page needs only TOP n; later pages skip earlier rows with a nested
-            // subquery.
+            // The first page needs only TOP n; later pages skip the keys of earlier rows with a
+            // nested subquery. PER_ID breaks ties in the sort column, so every page sees one order.
             if (NowPage == 1)
             {
                 sqlStr = " select top {0} " +
@@ -100,7 +100,7 @@ namespace IBatisNetDemo.QueryCondition
                  "PER_BIRTH_DATE," +
                  "PER_WEIGHT_KG," +
                  "PER_HEIGHT_M " +
-                 " from " + TableName + "  where 1=1 {1} order by " + TableName + ".{2}  {3}";
+                 " from " + TableName + "  where 1=1 {1} order by " + TableName + ".{2}  {3}, " + TableName + ".PER_ID";
 
                 sqlStr = string.Format(sqlStr, RecordsPerPg.ToString(), strCondition, QuotedSortColumn(), OrderDirection());
             }
@@ -113,9 +113,9 @@ namespace IBatisNetDemo.QueryCondition
                      "PER_BIRTH_DATE," +
                      "PER_WEIGHT_KG," +
                      "PER_HEIGHT_M " +
-                     " from " + TableName + "  where " + TableName + ".{3}<(select min({3}) from " +
-                     " (select top {1} " + TableName + ".{3} from " + TableName + "  where 1=1 {2}  order by " + TableName + ".{3} {4}) tbTemp" +
-                     ") {2} order by " + TableName + ".{3} {4}";
+                     " from " + TableName + "  where " + TableName + ".PER_ID not in (select PER_ID from " +
+                     " (select top {1} " + TableName + ".PER_ID from " + TableName + "  where 1=1 {2}  order by " + TableName + ".{3} {4}, " + TableName + ".PER_ID) tbTemp" +
+                     ") {2} order by " + TableName + ".{3} {4}, " + TableName + ".PER_ID";
 
                 // Argument order matters: {1} is the skip count, {2} the filter, {3} the bracketed
                 // column, {4} the direction.

@@ -9,8 +9,7 @@ namespace IBatisNetDemo.Service
     public class BaseService
     {
         /// <summary>
-        /// Static, so every service instance shares the one mapper, and each new instance replaces
-        /// it with a freshly built one.
+        /// Static, so every service instance shares the one mapper, built once for the type.
         /// </summary>
         private static SqlMapper sqlMap;
 
@@ -27,7 +26,7 @@ namespace IBatisNetDemo.Service
         /// <summary>
         /// 构造方法
         /// </summary>
-        public BaseService()
+        static BaseService()
         {
             // The manifest resource name must match the assembly's default namespace plus the file
             // name, or the stream is null and the builder fails.
@@ -36,6 +35,7 @@ namespace IBatisNetDemo.Service
 
             DomSqlMapBuilder builder = new DomSqlMapBuilder();
             sqlMap = builder.Configure(stream);
+            stream.Close();
 
         }
     }
