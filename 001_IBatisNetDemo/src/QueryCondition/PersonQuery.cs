@@ -47,7 +47,7 @@ namespace IBatisNetDemo.QueryCondition
             this.SortDirection = SortDirection;
 
         }
-        public PersonQuery(int nowPg, int recordsPerPg, string sortColumn, string sortDrection)
+        public PersonQuery(int nowPg, int recordsPerPg, string sortColumn, string sortDirection)
         {
             this.query = new Person();
             this.NowPage = nowPg;
@@ -60,7 +60,7 @@ namespace IBatisNetDemo.QueryCondition
             {
                 this.SortColumn = sortColumn;
             }
-            if (string.IsNullOrEmpty(sortDrection))
+            if (string.IsNullOrEmpty(sortDirection))
             {
                 // A missing or unknown direction falls back to DESC; only ASC and DESC are kept,
                 // in upper case.
@@ -68,9 +68,9 @@ namespace IBatisNetDemo.QueryCondition
             }
             else
             {
-                if (string.Compare(sortDrection.ToUpper(), "DESC") == 0 || string.Compare(sortDrection.ToUpper(), "ASC") == 0)
+                if (string.Compare(sortDirection.ToUpper(), "DESC") == 0 || string.Compare(sortDirection.ToUpper(), "ASC") == 0)
                 {
-                    this.SortDirection = sortDrection.ToUpper();
+                    this.SortDirection = sortDirection.ToUpper();
                 }
                 else
                 {
@@ -132,10 +132,10 @@ namespace IBatisNetDemo.QueryCondition
         /// <returns>返回的SQL语句的where部分</returns>
         public override string GetWhereSqlString()
         {
-            string strqlStr = null;
+            string sqlStr = null;
             if (query == null)
             {
-                strqlStr = string.Empty;
+                sqlStr = string.Empty;
             }
             else
             {
@@ -152,9 +152,9 @@ namespace IBatisNetDemo.QueryCondition
                     stringBuilder.Append(string.Format("  and " + TableName + ".Per_Last_Name like '%{0}%' ", query.LastName.Replace("'", "''")));
                 }
 
-                strqlStr = stringBuilder.ToString();
+                sqlStr = stringBuilder.ToString();
             }
-            return strqlStr;
+            return sqlStr;
         }
 
         /// <summary>

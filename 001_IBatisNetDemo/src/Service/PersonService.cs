@@ -44,10 +44,10 @@ namespace IBatisNetDemo.Service
             {
                 // The count comes back as an object whose type depends on the provider; parsing
                 // its text form turns it into int, and a null result gives 0.
-                object sss = SqlMap.QueryForObject("ExecuteSelectCountSql", sqlStr);
-                if (sss != null)
+                object result = SqlMap.QueryForObject("ExecuteSelectCountSql", sqlStr);
+                if (result != null)
                 {
-                    num = int.Parse(sss.ToString());
+                    num = int.Parse(result.ToString());
                 }
             }
             return num;
@@ -58,7 +58,7 @@ namespace IBatisNetDemo.Service
         public void ExecuteInsertSql()
         {
             // Fixed values are built into the text, so every call adds the same row.
-            string tss = "      insert into Person\r\n"+
+            string sqlStr = "      insert into Person\r\n"+
            "      ( \r\n"+
            "      PER_FIRST_NAME,\r\n"+
            "      PER_LAST_NAME,\r\n"+
@@ -68,7 +68,7 @@ namespace IBatisNetDemo.Service
            "      )\r\n"+
            "      values('joy','coder','2009-11-11','75.25','1.80')\r\n";
 
-            SqlMap.Insert("ExecuteInsertSql", tss);
+            SqlMap.Insert("ExecuteInsertSql", sqlStr);
             SqlMap.BeginTransaction();
             SqlMap.CommitTransaction();
 
@@ -94,11 +94,11 @@ namespace IBatisNetDemo.Service
         public int Create(Person person)
         {
             // Throws if the mapped insert gives back null instead of a generated key.
-            int Number = (int)(SqlMap.Insert("InsertPerson", person));
+            int PersonId = (int)SqlMap.Insert("InsertPerson", person);
             // The transaction opens only after the insert, so the insert is not part of it.
             SqlMap.BeginTransaction();
             SqlMap.CommitTransaction();
-            return Number;
+            return PersonId;
             
         }
 

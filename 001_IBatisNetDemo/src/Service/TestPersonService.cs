@@ -95,10 +95,10 @@ namespace IBatisNetDemo.Service
         public int Create(TestPerson person)
         {
             // The cast throws if the insert statement returns null or a type other than int.
-            int Number = (int)SqlMap.Insert("InsertPerson", person);
+            int PersonId = (int)SqlMap.Insert("InsertPerson", person);
             SqlMap.BeginTransaction();
             SqlMap.CommitTransaction();
-            return Number;
+            return PersonId;
         }
 
         public void Update(TestPerson person)

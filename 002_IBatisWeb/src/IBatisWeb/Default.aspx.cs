@@ -11,7 +11,7 @@ namespace IBatisWeb
 {
     public partial class Default : System.Web.UI.Page
     {
-        protected PersonQuery searchCondtion = new PersonQuery(1, 10, "PER_ID", "DESC");
+        protected PersonQuery searchCondition = new PersonQuery(1, 10, "PER_ID", "DESC");
         protected void Page_Load(object sender, EventArgs e)
         {
           
@@ -32,12 +32,12 @@ namespace IBatisWeb
 
                 if (!string.IsNullOrEmpty(Request["pageIndex"]))
                 {
-                    searchCondtion.NowPage = int.Parse(Request["pageIndex"]);
+                    searchCondition.NowPage = int.Parse(Request["pageIndex"]);
                     Person person = new Person();
                     person.FirstName = Request["firstName"];
                     person.LastName = Request["lastName"];
-                    searchCondtion.Query = person;
-                    BindingData(searchCondtion);
+                    searchCondition.Query = person;
+                    BindingData(searchCondition);
                 }
                 #endregion
             }
@@ -48,8 +48,8 @@ namespace IBatisWeb
             Person person = new Person();
             person.FirstName = txtFirstName.Text.Trim();
             person.LastName = txtLastName.Text.Trim();
-            searchCondtion.Query = person;
-            BindingData(searchCondtion);
+            searchCondition.Query = person;
+            BindingData(searchCondition);
         }
 
         private void BindingData(PersonQuery query)
@@ -59,9 +59,9 @@ namespace IBatisWeb
                 PersonService service = new PersonService();
               
                
-                string countSql = searchCondtion.GetTotalCountSqlString();
-                searchCondtion.TotalCount = service.ExecuteSelectCountSql(countSql);
-                string selectSql = searchCondtion.GetSqlString();
+                string countSql = searchCondition.GetTotalCountSqlString();
+                searchCondition.TotalCount = service.ExecuteSelectCountSql(countSql);
+                string selectSql = searchCondition.GetSqlString();
 
                 IList<Person> modelList = service.ExecuteSelectSql(selectSql);
 

@@ -10,7 +10,7 @@ namespace DotNet.Common.Util
     /// </summary>
     public static class ExcelUtil
     {
-        private const string ss = "urn:schemas-microsoft-com:office:spreadsheet";
+        private const string SpreadsheetNamespace = "urn:schemas-microsoft-com:office:spreadsheet";
 
         /// <summary>
         /// 方法说明：把list导出为Excel 2003 XML表格，作为.xls文件下载
@@ -26,11 +26,11 @@ namespace DotNet.Common.Util
             using (XmlWriter writer = XmlWriter.Create(response.Output))
             {
                 writer.WriteProcessingInstruction("mso-application", "progid=\"Excel.Sheet\"");
-                writer.WriteStartElement("", "Workbook", ss);
-                writer.WriteAttributeString("xmlns", "ss", null, ss);
-                writer.WriteStartElement("", "Worksheet", ss);
-                writer.WriteAttributeString("ss", "Name", ss, "Sheet1");
-                writer.WriteStartElement("", "Table", ss);
+                writer.WriteStartElement("", "Workbook", SpreadsheetNamespace);
+                writer.WriteAttributeString("xmlns", "ss", null, SpreadsheetNamespace);
+                writer.WriteStartElement("", "Worksheet", SpreadsheetNamespace);
+                writer.WriteAttributeString("ss", "Name", SpreadsheetNamespace, "Sheet1");
+                writer.WriteStartElement("", "Table", SpreadsheetNamespace);
                 WriteRow(writer, headText);
                 foreach (T item in list)
                 {
@@ -49,12 +49,12 @@ namespace DotNet.Common.Util
 
         private static void WriteRow(XmlWriter writer, IList<string> values)
         {
-            writer.WriteStartElement("", "Row", ss);
+            writer.WriteStartElement("", "Row", SpreadsheetNamespace);
             foreach (string value in values)
             {
-                writer.WriteStartElement("", "Cell", ss);
-                writer.WriteStartElement("", "Data", ss);
-                writer.WriteAttributeString("ss", "Type", ss, "String");
+                writer.WriteStartElement("", "Cell", SpreadsheetNamespace);
+                writer.WriteStartElement("", "Data", SpreadsheetNamespace);
+                writer.WriteAttributeString("ss", "Type", SpreadsheetNamespace, "String");
                 writer.WriteString(value);
                 writer.WriteEndElement();
                 writer.WriteEndElement();
