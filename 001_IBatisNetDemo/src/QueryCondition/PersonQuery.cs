@@ -119,7 +119,7 @@ namespace IBatisNetDemo.QueryCondition
 
                 // Argument order matters: {1} is the skip count, {2} the filter, {3} the bracketed
                 // column, {4} the direction.
-                sqlStr = string.Format(sqlStr, RecordsPerPg.ToString(), ((NowPage - 1) * RecordsPerPg).ToString(), strCondition.ToString(), QuotedSortColumn(), OrderDirection());
+                sqlStr = string.Format(sqlStr, RecordsPerPg.ToString(), ((NowPage - 1) * RecordsPerPg).ToString(), strCondition, QuotedSortColumn(), OrderDirection());
             }
             return sqlStr;
         }
@@ -164,12 +164,10 @@ namespace IBatisNetDemo.QueryCondition
         /// </summary>
         public override string GetTotalCountSqlString()
         {
-            string totalCountStr = string.Empty;
             string strCondition = this.GetWhereSqlString();
             // COUNT of the sort column skips rows where that column is null, so the total can be
             // lower than the number of rows.
-            totalCountStr = "select COUNT(" + QuotedSortColumn() + ") as TotalCount from " + TableName + " where 1=1 " + strCondition;
-            return totalCountStr;
+            return "select COUNT(" + QuotedSortColumn() + ") as TotalCount from " + TableName + " where 1=1 " + strCondition;
         }
 
         private string QuotedSortColumn()

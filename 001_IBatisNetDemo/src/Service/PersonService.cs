@@ -81,15 +81,12 @@ namespace IBatisNetDemo.Service
         /// <returns></returns>
         public IList<Person> GetAllPerson()
         {
-            IList<Person> person = null;
             // A null parameter object is passed, so the mapped statement must need no parameters.
-            person = SqlMap.QueryForList<Person>("SelectAllPerson", null);
-            return person;
+            return SqlMap.QueryForList<Person>("SelectAllPerson", null);
         }
         public Person GetPerson(int Id)
         {
-            Person person = SqlMap.QueryForObject<Person>("SelectByPersonId", Id);
-            return person;
+            return SqlMap.QueryForObject<Person>("SelectByPersonId", Id);
         }
         public int Create(Person person)
         {

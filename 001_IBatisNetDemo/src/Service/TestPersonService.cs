@@ -23,8 +23,7 @@ namespace IBatisNetDemo.Service
         /// </summary>
         public IList<TestPerson> GetPersonsByName(TestPerson model)
         {
-            IList<TestPerson> list = SqlMap.QueryForList<TestPerson>("SelectByName", model);
-            return list;
+            return SqlMap.QueryForList<TestPerson>("SelectByName", model);
         }
 
         /// <summary>
@@ -54,8 +53,7 @@ namespace IBatisNetDemo.Service
         /// </summary>
         public int UpdateByProc(TestPerson person)
         {
-           int num= SqlMap.Update("UpdatePersonByProc", person);
-           return num;
+            return SqlMap.Update("UpdatePersonByProc", person);
         }
 
         /// <summary>
@@ -89,8 +87,7 @@ namespace IBatisNetDemo.Service
         }
         public IList<TestPerson> GetPersons(TestPerson model)
         {
-            IList<TestPerson> list = SqlMap.QueryForList<TestPerson>("Select", model);
-            return list;
+            return SqlMap.QueryForList<TestPerson>("Select", model);
         }
         public int Create(TestPerson person)
         {

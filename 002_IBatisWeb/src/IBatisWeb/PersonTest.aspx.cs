@@ -19,7 +19,6 @@ namespace IBatisWeb
                 #region 查询余测试
 
                 TestPerson p = new TestPerson();
-                p = new TestPerson();
                 p.FirstName = "Bill";
                 p.LastName = "Roe";
                 var listTestPerson = service.GetPersonsByName(p);
