@@ -9,7 +9,7 @@ using IBatisNetDemo.QueryCondition;
 namespace IBatisNetDemo.Service
 {
     /// <summary>
-    /// Each new instance reloads the mapping file through the BaseService constructor.
+    /// Every instance shares the one mapper that BaseService builds from the mapping file.
     /// </summary>
     public class TestPersonService : BaseService //这个继承只是为了初始化IBatis
     {
